@@ -1,0 +1,15 @@
+using System;
+
+public static class DateFormatter
+{
+    public static string FormatDate(DateTime x)
+    {
+        // The output also depends on the current thread's culture.
+        return x.ToString(FormatPattern());
+    }
+
+    private static string FormatPattern()
+    {
+        return ResourceKeyDecoder.ny(-1133751243);
+    }
+}
