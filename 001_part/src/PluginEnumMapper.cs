@@ -1,7 +1,7 @@
-using ItProtector.Constants;
-using PluginsXml = ItProtector.Bo.PluginsXml;
-using PlatformType = ItProtector.Constants.PlatformType;
-using ProtectionScheme = ItProtector.Constants.ProtectionScheme;
+using WeldaLio.Constants;
+using PluginsXml = WeldaLio.Bo.PluginsXml;
+using PlatformType = WeldaLio.Bo.PlatformType;
+using ProtectionScheme = WeldaLio.Bo.ProtectionScheme;
 
 /// <summary>
 /// Maps between the application's enums and the plugin-file enums by member name. Any value without
@@ -26,7 +26,7 @@ public sealed class PluginEnumMapper
         }
     }
 
-    public static PluginsXml.ProtectionScheme ToPluginProtectionScheme(ItProtector.Constants.ProtectionScheme protectionScheme)
+    public static PluginsXml.ProtectionScheme ToPluginProtectionScheme(ProtectionScheme protectionScheme)
     {
         switch (protectionScheme)
         {
@@ -47,25 +47,25 @@ public sealed class PluginEnumMapper
     /// Despite the name, this overload converts towards the plugin-file enum and the overload below
     /// goes back. Both directions must list the same members so that a round trip keeps the value.
     /// </summary>
-    public static PluginsXml.PopupType ToConstantsPopupType(ItProtector.Constants.PopupType popupType)
+    public static PluginsXml.PopupType ToConstantsPopupType(WeldaLio.Constants.PopupType popupType)
     {
         switch (popupType)
         {
-            case ItProtector.Constants.PopupType.TrialActivationDirectly:
+            case WeldaLio.Constants.PopupType.TrialActivationDirectly:
                 return PluginsXml.PopupType.TrialActivationDirectly;
-            case ItProtector.Constants.PopupType.TrialRegistrationDirectly:
+            case WeldaLio.Constants.PopupType.TrialRegistrationDirectly:
                 return PluginsXml.PopupType.TrialRegistrationDirectly;
-            case ItProtector.Constants.PopupType.TrialActivationByEmail:
+            case WeldaLio.Constants.PopupType.TrialActivationByEmail:
                 return PluginsXml.PopupType.TrialActivationByEmail;
-            case ItProtector.Constants.PopupType.TrialRegistrationByEmail:
+            case WeldaLio.Constants.PopupType.TrialRegistrationByEmail:
                 return PluginsXml.PopupType.TrialRegistrationByEmail;
-            case ItProtector.Constants.PopupType.RetailRegistrationDirectly:
+            case WeldaLio.Constants.PopupType.RetailRegistrationDirectly:
                 return PluginsXml.PopupType.RetailRegistrationDirectly;
-            case ItProtector.Constants.PopupType.RetailRegistrationByEmail:
+            case WeldaLio.Constants.PopupType.RetailRegistrationByEmail:
                 return PluginsXml.PopupType.RetailRegistrationByEmail;
-            case ItProtector.Constants.PopupType.LicenseRenewalDirectly:
+            case WeldaLio.Constants.PopupType.LicenseRenewalDirectly:
                 return PluginsXml.PopupType.LicenseRenewalDirectly;
-            case ItProtector.Constants.PopupType.LicenseRenewalByEmail:
+            case WeldaLio.Constants.PopupType.LicenseRenewalByEmail:
                 return PluginsXml.PopupType.LicenseRenewalByEmail;
             // Unmapped popup types become TrialActivationDirectly, the same fallback as the
             // reverse overload.
@@ -74,45 +74,45 @@ public sealed class PluginEnumMapper
         }
     }
 
-    public static ItProtector.Constants.PopupType ToConstantsPopupType(PluginsXml.PopupType popupType)
+    public static WeldaLio.Constants.PopupType ToConstantsPopupType(PluginsXml.PopupType popupType)
     {
         switch (popupType)
         {
             case PluginsXml.PopupType.TrialActivationDirectly:
-                return ItProtector.Constants.PopupType.TrialActivationDirectly;
+                return WeldaLio.Constants.PopupType.TrialActivationDirectly;
             case PluginsXml.PopupType.TrialRegistrationDirectly:
-                return ItProtector.Constants.PopupType.TrialRegistrationDirectly;
+                return WeldaLio.Constants.PopupType.TrialRegistrationDirectly;
             case PluginsXml.PopupType.TrialActivationByEmail:
-                return ItProtector.Constants.PopupType.TrialActivationByEmail;
+                return WeldaLio.Constants.PopupType.TrialActivationByEmail;
             case PluginsXml.PopupType.TrialRegistrationByEmail:
-                return ItProtector.Constants.PopupType.TrialRegistrationByEmail;
+                return WeldaLio.Constants.PopupType.TrialRegistrationByEmail;
             case PluginsXml.PopupType.RetailRegistrationDirectly:
-                return ItProtector.Constants.PopupType.RetailRegistrationDirectly;
+                return WeldaLio.Constants.PopupType.RetailRegistrationDirectly;
             case PluginsXml.PopupType.RetailRegistrationByEmail:
-                return ItProtector.Constants.PopupType.RetailRegistrationByEmail;
+                return WeldaLio.Constants.PopupType.RetailRegistrationByEmail;
             case PluginsXml.PopupType.LicenseRenewalDirectly:
-                return ItProtector.Constants.PopupType.LicenseRenewalDirectly;
+                return WeldaLio.Constants.PopupType.LicenseRenewalDirectly;
             case PluginsXml.PopupType.LicenseRenewalByEmail:
-                return ItProtector.Constants.PopupType.LicenseRenewalByEmail;
+                return WeldaLio.Constants.PopupType.LicenseRenewalByEmail;
             default:
-                return ItProtector.Constants.PopupType.TrialActivationDirectly;
+                return WeldaLio.Constants.PopupType.TrialActivationDirectly;
         }
     }
 
     /// <summary>
     /// Named like the popup pair: this overload produces the plugin-file module type.
     /// </summary>
-    public static PluginsXml.ModuleType ToConstantsModuleType(ItProtector.Constants.ModuleType moduleType)
+    public static PluginsXml.ModuleType ToConstantsModuleType(WeldaLio.Constants.ModuleType moduleType)
     {
         switch (moduleType)
         {
-            case ItProtector.Constants.ModuleType.Native:
+            case WeldaLio.Constants.ModuleType.Native:
                 return PluginsXml.ModuleType.Native;
-            case ItProtector.Constants.ModuleType.VbNet:
+            case WeldaLio.Constants.ModuleType.VbNet:
                 return PluginsXml.ModuleType.VbNet;
-            case ItProtector.Constants.ModuleType.CppClr:
+            case WeldaLio.Constants.ModuleType.CppClr:
                 return PluginsXml.ModuleType.CppClr;
-            case ItProtector.Constants.ModuleType.CSharp:
+            case WeldaLio.Constants.ModuleType.CSharp:
                 return PluginsXml.ModuleType.CSharp;
             // Unmapped module types become Native, and the reverse overload uses the same
             // fallback.
@@ -121,20 +121,20 @@ public sealed class PluginEnumMapper
         }
     }
 
-    public static ItProtector.Constants.ModuleType ToConstantsModuleType(PluginsXml.ModuleType moduleType)
+    public static WeldaLio.Constants.ModuleType ToConstantsModuleType(PluginsXml.ModuleType moduleType)
     {
         switch (moduleType)
         {
             case PluginsXml.ModuleType.Native:
-                return ItProtector.Constants.ModuleType.Native;
+                return WeldaLio.Constants.ModuleType.Native;
             case PluginsXml.ModuleType.VbNet:
-                return ItProtector.Constants.ModuleType.VbNet;
+                return WeldaLio.Constants.ModuleType.VbNet;
             case PluginsXml.ModuleType.CppClr:
-                return ItProtector.Constants.ModuleType.CppClr;
+                return WeldaLio.Constants.ModuleType.CppClr;
             case PluginsXml.ModuleType.CSharp:
-                return ItProtector.Constants.ModuleType.CSharp;
+                return WeldaLio.Constants.ModuleType.CSharp;
             default:
-                return ItProtector.Constants.ModuleType.Native;
+                return WeldaLio.Constants.ModuleType.Native;
         }
     }
 }

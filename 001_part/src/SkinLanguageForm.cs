@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using ItProtector.Bo;
+using WeldaLio.Bo;
 using BrightIdeasSoftware;
 using WB.Stuff;
 

@@ -1,4 +1,5 @@
-using ItProtector.Constants;
+using WeldaLio.Constants;
+using TrialDimension = WeldaLio.Constants.Dimension;
 
 /// <summary>
 /// Contains helper methods for trial settings.

@@ -280,3 +280,15 @@ namespace WeldaLio.Constants {
       CannotDeregister = 4
    }
 }
+namespace WeldaLio.Constants {
+   public enum Language {
+      English,
+      Russian
+   }
+   public enum ModuleType {
+      Native,
+      VbNet,
+      CppClr,
+      CSharp
+   }
+}

@@ -18,3 +18,31 @@ namespace WeldaLio.Bo.PluginsXml {
         CloseSoftware = 1
     }
 }
+namespace WeldaLio.Bo.PluginsXml {
+    public enum PlatformType {
+        WindowsDesktop,
+        WindowsUser,
+        WindowsU3
+    }
+    public enum ProtectionScheme {
+        Online,
+        SemiOnline,
+        Offline
+    }
+    public enum PopupType {
+        TrialActivationDirectly,
+        TrialRegistrationDirectly,
+        TrialActivationByEmail,
+        TrialRegistrationByEmail,
+        RetailRegistrationDirectly,
+        RetailRegistrationByEmail,
+        LicenseRenewalDirectly,
+        LicenseRenewalByEmail
+    }
+    public enum ModuleType {
+        Native,
+        VbNet,
+        CppClr,
+        CSharp
+    }
+}
