@@ -225,7 +225,7 @@ public sealed partial class SkinLanguageForm : Form
 		var item = (FolderSkinLanguage)cb.Tag;
 		var newProposedFolder = (string)cb.SelectedItem;
 
-		if (!FolderIsUnique(item.Language, newProposedFolder))
+		if (!FolderIsUnique(item.Folder, newProposedFolder))
 			return;
 
 		var newFolderName = _allLanguages.First(a => string.Compare(a.Folder, newProposedFolder, StringComparison.InvariantCulture) == 0);
