@@ -74,12 +74,14 @@ public class SkinLanguageFormTests
                     string added = list.Items.Cast<OLVListItem>().Select(i => i.GetSubItem(2).Text).Single(f => f != "en-US" && f != "de-AT");
                     Assert.True(File.Exists(Path.Combine(root, added, "a.txt")));
 
+                    list.SelectedIndices.Clear();
                     list.Items.Cast<ListViewItem>().Single(i => i.SubItems[2].Text == added).Selected = true;
                     button("_btnRemove").PerformClick();
                     Assert.False(Directory.Exists(Path.Combine(root, added)));
                     Assert.Equal(2, list.Items.Count);
 
-                    list.SelectedIndices.Clear();
+                    list.Items[0].Selected = true;
+                    list.Items[0].Selected = false;
                     Assert.False(button("_btnRemove").Enabled);
                     button("_btnOk").PerformClick();
                 };

@@ -63,7 +63,7 @@ namespace BrightIdeasSoftware
         }
 
         /// <summary>
-        /// Shows one row for each object, in the given order.
+        /// Shows one row for each object, in the given order. The selection changes with the rows.
         /// </summary>
         public void SetObjects(IEnumerable objects)
         {
@@ -82,6 +82,7 @@ namespace BrightIdeasSoftware
             }
 
             EndUpdate();
+            OnSelectedIndexChanged(EventArgs.Empty);
         }
 
         /// <summary>
