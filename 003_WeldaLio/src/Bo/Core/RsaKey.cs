@@ -38,4 +38,14 @@ namespace WeldaLio.Bo.Core
     public class EncryptedSymmetricKey
     {
     }
+
+    /// <summary>
+    /// AES-256 key material.
+    /// </summary>
+    public class SymmetricKey
+    {
+        public byte[] Key { get; set; }
+
+        public byte[] IV { get; set; }
+    }
 }
