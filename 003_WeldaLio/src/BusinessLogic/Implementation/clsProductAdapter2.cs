@@ -15,6 +15,8 @@ using System.Text;
 using System.Threading;
 using System.Web;
 using System.Xml.Serialization;
+using PopupType = WeldaLio.Constants.PopupType;
+using ProtectionScheme = WeldaLio.Bo.ProtectionScheme;
 
 namespace WeldaLio.BusinessLogic.Implementation
 {
@@ -428,7 +430,7 @@ namespace WeldaLio.BusinessLogic.Implementation
         {
             // Server and semi-online schemes share one order-code format; every other scheme uses
             // the 16-digit generic format.
-            if (offlineMode == ProtectionScheme.Server || offlineMode == ProtectionScheme.SemiOnline)
+            if (offlineMode == ProtectionScheme.Online || offlineMode == ProtectionScheme.SemiOnline)
             {
                 return OrderCodeValidation.VerifyCode(orderCode);
             }
@@ -444,7 +446,7 @@ namespace WeldaLio.BusinessLogic.Implementation
         /// </summary>
         private bool ValidateRenewalCode(ProtectionScheme offlineMode, string renewalCode)
         {
-            if (offlineMode == ProtectionScheme.Server || offlineMode == ProtectionScheme.SemiOnline)
+            if (offlineMode == ProtectionScheme.Online || offlineMode == ProtectionScheme.SemiOnline)
             {
                 return OrderCodeValidation.VerifyCode(renewalCode);
             }
@@ -611,7 +613,7 @@ namespace WeldaLio.BusinessLogic.Implementation
             // Local files are removed only after the service has confirmed the release, and the
             // return values of these deletes are not checked.
             fileService.Delete();
-            clsActivationStateFileService fileService2 = new clsActivationStateFileService(this.m_objProtectedProductConfiguration.PlatformType,
+            clsTrialActivationStateFileService fileService2 = new clsTrialActivationStateFileService(this.m_objProtectedProductConfiguration.PlatformType,
                             this.m_objProtectedProductConfiguration.Version);
             fileService2.Delete();
 
@@ -1091,7 +1093,7 @@ namespace WeldaLio.BusinessLogic.Implementation
             this.WaitInitialization();
             // Offline projects use the offline purchase links; every other scheme, including
             // unknown ones, uses the online links.
-            if (this.m_objProtectedProductConfiguration.ProtectionScheme == ProtectionScheme.Server ||
+            if (this.m_objProtectedProductConfiguration.ProtectionScheme == ProtectionScheme.Online ||
             this.m_objProtectedProductConfiguration.ProtectionScheme == ProtectionScheme.SemiOnline)
             {
                 return this.PopupsSettingsV2.Purchases.Renewals;
@@ -1109,7 +1111,7 @@ namespace WeldaLio.BusinessLogic.Implementation
         public string GetLicensesPurchaseUrl()
         {
             this.WaitInitialization();
-            if (this.m_objProtectedProductConfiguration.ProtectionScheme == ProtectionScheme.Server ||
+            if (this.m_objProtectedProductConfiguration.ProtectionScheme == ProtectionScheme.Online ||
                 this.m_objProtectedProductConfiguration.ProtectionScheme == ProtectionScheme.SemiOnline)
             {
                 return this.PopupsSettingsV2.Purchases.Licenses;
@@ -1417,8 +1419,8 @@ namespace WeldaLio.BusinessLogic.Implementation
             this.WaitInitialization();
             // The popup variant depends on whether a trial exists, so a trial option is offered
             // only when one is configured.
-            this.ShowPopup(IsTrialPeriodConfigured() ? PopupType.RegistrationDirectlyWithTrial :
-                    PopupType.RegistrationDirectlyWithoutTrial);
+            this.ShowPopup(IsTrialPeriodConfigured() ? PopupType.TrialRegistrationDirectly :
+                    PopupType.RetailRegistrationDirectly);
         }
 
         /// <summary>
@@ -1938,7 +1940,7 @@ namespace WeldaLio.BusinessLogic.Implementation
                 return;
             }
 
-            if (PopupsSettingsV2.ShowActivationType == ShowActivationPopupType.DontShow)
+            if (PopupsSettingsV2.ShowActivationType == ShowActivationPopupType.DoNotShow)
             {
                 return;
             }
@@ -1951,7 +1953,7 @@ namespace WeldaLio.BusinessLogic.Implementation
 
         private void AnalyzeTrialPeriodConfiguration()
         {
-            if (PopupsSettingsV2.ShowRegistrationType == ShowRegistrationPopupType.DontShow)
+            if (PopupsSettingsV2.ShowRegistrationType == ShowRegistrationPopupType.DoNotShow)
             {
                 return;
             }
