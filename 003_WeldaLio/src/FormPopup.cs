@@ -12,7 +12,7 @@ namespace WeldaLio
     internal sealed class FormPopup : Form
     {
         private readonly clsProductAdapter2 _adapter;
-        private readonly FlowLayoutPanel _panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, Padding = new Padding(10) };
+        private readonly FlowLayoutPanel _panel = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.TopDown, Padding = new Padding(10) };
         private readonly TextBox _renewalCode = new TextBox { Name = "renewalCode", Width = 300 };
         private readonly TextBox _licenseCode = new TextBox { Name = "licenseCode", Width = 300 };
         private readonly Label _answer = new Label { Name = "answer", AutoSize = true };
@@ -23,7 +23,8 @@ namespace WeldaLio
             Text = adapter.GetProductName();
             Icon = Resources.GetIcon();
             TopMost = adapter.PopupsSettingsV2.UseTopMostFlag;
-            ClientSize = new System.Drawing.Size(340, 230);
+            AutoSize = true;
+            AutoSizeMode = AutoSizeMode.GrowAndShrink;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
             Controls.Add(_panel);
