@@ -13,9 +13,9 @@ namespace WeldaLio
     {
         private readonly clsProductAdapter2 _adapter;
         private readonly FlowLayoutPanel _panel = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.TopDown, Padding = new Padding(10) };
-        private readonly TextBox _renewalCode = new TextBox { Name = "renewalCode", Width = 300 };
-        private readonly TextBox _licenseCode = new TextBox { Name = "licenseCode", Width = 300 };
-        private readonly Label _answer = new Label { Name = "answer", AutoSize = true };
+        private readonly TextBox _renewalCode = new TextBox { Width = 300 };
+        private readonly TextBox _licenseCode = new TextBox { Width = 300 };
+        private readonly Label _answer = new Label { AutoSize = true };
 
         public FormPopup(PopupType popupType, clsProductAdapter2 adapter)
         {

@@ -8,15 +8,26 @@ using WeldaLio.Constants;
 namespace WeldaLio.BusinessLogic.Implementation
 {
     /// <summary>
-    /// Trial activation; an Ok answer is kept in the trial activation file.
+    /// Base of the services that ask the licence server, for one protected program's settings.
     /// </summary>
-    internal sealed class clsActivationManager
+    internal abstract class clsLicenseServerService
     {
-        private readonly ProjectOptionsManualProtection _configuration;
+        protected readonly ProjectOptionsManualProtection _configuration;
 
-        public clsActivationManager(ProjectOptionsManualProtection configuration)
+        protected clsLicenseServerService(ProjectOptionsManualProtection configuration)
         {
             _configuration = configuration;
+        }
+    }
+
+    /// <summary>
+    /// Trial activation; an Ok answer is kept in the trial activation file.
+    /// </summary>
+    internal sealed class clsActivationManager : clsLicenseServerService
+    {
+        public clsActivationManager(ProjectOptionsManualProtection configuration)
+            : base(configuration)
+        {
         }
 
         private ActivationRequest Request()
@@ -54,13 +65,11 @@ namespace WeldaLio.BusinessLogic.Implementation
     /// <summary>
     /// Offline registration; an Ok answer is kept in the offline registration file.
     /// </summary>
-    internal sealed class clsRegistrationManager
+    internal sealed class clsRegistrationManager : clsLicenseServerService
     {
-        private readonly ProjectOptionsManualProtection _configuration;
-
         public clsRegistrationManager(ProjectOptionsManualProtection configuration)
+            : base(configuration)
         {
-            _configuration = configuration;
         }
 
         public byte[] GetRequest(string licenseCode)
@@ -122,7 +131,7 @@ namespace WeldaLio.BusinessLogic.Implementation
                 _errorManager.ShowError(registration.Message);
             }
 
-            Keep(configuration, registration, configuration.ProtectionScheme == WeldaLio.Bo.ProtectionScheme.SemiOnline ? clsLocalStateManager.SemiOnlineRegistration : "Registration");
+            Keep(configuration, registration, configuration.ProtectionScheme == WeldaLio.Bo.ProtectionScheme.SemiOnline ? clsLocalStateManager.SemiOnlineRegistration : clsLocalStateManager.Registration);
             return registration.ClientResponseCode;
         }
 
@@ -136,13 +145,11 @@ namespace WeldaLio.BusinessLogic.Implementation
         }
     }
 
-    internal sealed class clsRenewalManager
+    internal sealed class clsRenewalManager : clsLicenseServerService
     {
-        private readonly ProjectOptionsManualProtection _configuration;
-
         public clsRenewalManager(ProjectOptionsManualProtection configuration)
+            : base(configuration)
         {
-            _configuration = configuration;
         }
 
         public LocalRenewal Execute(string renewalCode, string licenseCode)
@@ -161,13 +168,11 @@ namespace WeldaLio.BusinessLogic.Implementation
         }
     }
 
-    internal sealed class LicenseDeregistrationService
+    internal sealed class LicenseDeregistrationService : clsLicenseServerService
     {
-        private readonly ProjectOptionsManualProtection _configuration;
-
         public LicenseDeregistrationService(ProjectOptionsManualProtection configuration)
+            : base(configuration)
         {
-            _configuration = configuration;
         }
 
         public LocalUnbindManyHardware Deregister(string licenseCode, PlatformBindings[] bindings)
@@ -176,13 +181,11 @@ namespace WeldaLio.BusinessLogic.Implementation
         }
     }
 
-    internal sealed class clsLicenseValidationService
+    internal sealed class clsLicenseValidationService : clsLicenseServerService
     {
-        private readonly ProjectOptionsManualProtection _configuration;
-
         public clsLicenseValidationService(ProjectOptionsManualProtection configuration)
+            : base(configuration)
         {
-            _configuration = configuration;
         }
 
         public LocalLicenseValidation Execute(string licenseCode)
@@ -191,13 +194,11 @@ namespace WeldaLio.BusinessLogic.Implementation
         }
     }
 
-    internal sealed class clsNewsSubscriptionService
+    internal sealed class clsNewsSubscriptionService : clsLicenseServerService
     {
-        private readonly ProjectOptionsManualProtection _configuration;
-
         public clsNewsSubscriptionService(ProjectOptionsManualProtection configuration)
+            : base(configuration)
         {
-            _configuration = configuration;
         }
 
         public LocalSubscribeForNews Execute(string email)
@@ -206,13 +207,11 @@ namespace WeldaLio.BusinessLogic.Implementation
         }
     }
 
-    internal sealed class clsUpdateManager
+    internal sealed class clsUpdateManager : clsLicenseServerService
     {
-        private readonly ProjectOptionsManualProtection _configuration;
-
         public clsUpdateManager(ProjectOptionsManualProtection configuration)
+            : base(configuration)
         {
-            _configuration = configuration;
         }
 
         public LocalProductUpdates Execute()

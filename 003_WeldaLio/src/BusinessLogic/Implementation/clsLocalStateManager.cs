@@ -10,6 +10,7 @@ namespace WeldaLio.BusinessLogic.Implementation
     /// </summary>
     internal sealed class clsLocalStateManager
     {
+        public const string Registration = "Registration";
         public const string OfflineRegistration = "OfflineRegistration";
         public const string SemiOnlineRegistration = "SemiOnlineRegistration";
 

@@ -122,7 +122,7 @@ namespace WeldaLio.BusinessLogic.Implementation
     /// </summary>
     internal sealed class clsLocalRegistrationStateFileService : clsStateFileService<LocalRegistration>
     {
-        public clsLocalRegistrationStateFileService(PlatformType platformType, string version, string kind = "Registration")
+        public clsLocalRegistrationStateFileService(PlatformType platformType, string version, string kind = clsLocalStateManager.Registration)
             : base(kind, platformType, version)
         {
         }
