@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 
 namespace WeldaLio.BusinessLogic.Implementation
@@ -9,19 +8,19 @@ namespace WeldaLio.BusinessLogic.Implementation
     /// </summary>
     internal static class LicenseUtils
     {
-        private static string PathOf(Guid projectId)
+        private static string NameOf(Guid projectId)
         {
-            return Path.Combine(clsStateFileService.LocalFolder, "LicenseCode_" + projectId.ToString("N") + ".txt");
+            return "LicenseCode_" + projectId.ToString("N") + ".txt";
         }
 
         public static void SaveLicenseCode(Guid projectId, string licenseCode)
         {
-            File.WriteAllText(PathOf(projectId), licenseCode);
+            clsStateFileService.WriteText(NameOf(projectId), licenseCode);
         }
 
         public static bool GetLicense(Guid projectId, out string licenseCode)
         {
-            licenseCode = File.Exists(PathOf(projectId)) ? File.ReadAllText(PathOf(projectId)) : null;
+            licenseCode = clsStateFileService.ReadText(NameOf(projectId));
             return licenseCode != null;
         }
     }
@@ -48,15 +47,15 @@ namespace WeldaLio.BusinessLogic.Implementation
     /// </summary>
     internal static class clsAppLaunchCountingService
     {
-        private static string PathOf(string version)
+        private static string NameOf(string version)
         {
-            return Path.Combine(clsStateFileService.LocalFolder, "Launches_" + version + ".txt");
+            return "Launches_" + version + ".txt";
         }
 
         private static int Count(string version)
         {
             int count;
-            return File.Exists(PathOf(version)) && int.TryParse(File.ReadAllText(PathOf(version)), out count) ? count : 0;
+            return int.TryParse(clsStateFileService.ReadText(NameOf(version)), out count) ? count : 0;
         }
 
         /// <summary>
@@ -69,7 +68,7 @@ namespace WeldaLio.BusinessLogic.Implementation
 
         public static void Increase(string version)
         {
-            File.WriteAllText(PathOf(version), (Count(version) + 1).ToString());
+            clsStateFileService.WriteText(NameOf(version), (Count(version) + 1).ToString());
         }
     }
 
@@ -78,9 +77,9 @@ namespace WeldaLio.BusinessLogic.Implementation
     /// </summary>
     internal static class clsAppAsyncLauncCountingService
     {
-        private static string PathOf(string version)
+        private static string NameOf(string version)
         {
-            return Path.Combine(clsStateFileService.LocalFolder, "LastPrompt_" + version + ".txt");
+            return "LastPrompt_" + version + ".txt";
         }
 
         /// <summary>
@@ -89,13 +88,13 @@ namespace WeldaLio.BusinessLogic.Implementation
         public static bool IsLimitReached(string version, int days)
         {
             long ticks;
-            return !File.Exists(PathOf(version)) || !long.TryParse(File.ReadAllText(PathOf(version)), out ticks)
+            return !long.TryParse(clsStateFileService.ReadText(NameOf(version)), out ticks)
                 || new DateTime(ticks, DateTimeKind.Utc).AddDays(days) <= DateTime.UtcNow;
         }
 
         public static void Increase(string version)
         {
-            File.WriteAllText(PathOf(version), DateTime.UtcNow.Ticks.ToString());
+            clsStateFileService.WriteText(NameOf(version), DateTime.UtcNow.Ticks.ToString());
         }
     }
 }

@@ -22,6 +22,20 @@ namespace WeldaLio.BusinessLogic.Implementation
                 return folder;
             }
         }
+
+        /// <summary>
+        /// The text of a plain file in that folder; null where there is none.
+        /// </summary>
+        public static string ReadText(string name)
+        {
+            string path = Path.Combine(LocalFolder, name);
+            return File.Exists(path) ? File.ReadAllText(path) : null;
+        }
+
+        public static void WriteText(string name, string text)
+        {
+            File.WriteAllText(Path.Combine(LocalFolder, name), text);
+        }
     }
 
     /// <summary>
