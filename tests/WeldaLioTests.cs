@@ -75,7 +75,7 @@ public class WeldaLioTests
         Assert.Null(OrderCodeNormalizer.NormalizeString(null));
 
         Assert.Equal("20261214", DateFormat.GetDateString(new DateTime(2026, 12, 14, 23, 0, 0, DateTimeKind.Utc)));
-        Assert.Equal("yyyyMMdd", DateFormat.GetDateString(null));
+        Assert.Equal(string.Empty, DateFormat.GetDateString(null));
     }
 
     [Fact]

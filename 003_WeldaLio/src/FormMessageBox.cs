@@ -41,9 +41,8 @@ namespace WeldaLio
          Text = caption;
          Icon = Resources.GetIcon();
          labelMessage.Text = message;
-         // Centering happens after the size is set in InitializeComponent, so the final client
-         // size is used.
-         CenterToScreen();
+         // The form is centred on the screen when it is shown, so its final size is used.
+         StartPosition = FormStartPosition.CenterScreen;
       }
 
       /// <summary>

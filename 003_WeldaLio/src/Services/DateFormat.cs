@@ -16,8 +16,8 @@ namespace WeldaLio.Services
       {
          if (objDate == null)
          {
-            // A null argument returns the format pattern itself, not a formatted date.
-            return "yyyyMMdd";
+            // A null argument, such as a missing date, gives an empty string.
+            return string.Empty;
          }
 
          // Setting the kind to Unspecified leaves the clock value unchanged before formatting. A

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
-using System.Security.AccessControl;
 using System.Security.Cryptography;
-using System.Security.Principal;
 using System.Text;
 
 using WeldaLio.Bo.Core;
@@ -15,22 +13,19 @@ namespace WeldaLio.Services.Encryption
    public class RsaService
    {
       /// <summary>
-      /// Идентификатор безопасности группы "Все".
-      /// </summary>
-      private static readonly SecurityIdentifier EveryoneSid = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
-
-      /// <summary>
       /// Создание нового RSA-ключа.
       /// </summary>
       /// <param name="dwKeySize">Размер ключа.</param>
       /// <returns>RSA-ключ.</returns>
       private static RsaKey GenerateRsaKey(int dwKeySize)
       {
-         var rsaProvider = new RSACryptoServiceProvider(dwKeySize);
-         // Passing true exports the private parts too (D, P, Q, DP, DQ, InverseQ), so the RsaKey
-         // can later decrypt.
-         RSAParameters parameters = rsaProvider.ExportParameters(true);
-         return convertRsaKey(parameters);
+         using (var rsaProvider = new RSACryptoServiceProvider(dwKeySize))
+         {
+            // Passing true exports the private parts too (D, P, Q, DP, DQ, InverseQ), so the RsaKey
+            // can later decrypt.
+            RSAParameters parameters = rsaProvider.ExportParameters(true);
+            return convertRsaKey(parameters);
+         }
       }
 
       /// <summary>
@@ -215,15 +210,9 @@ namespace WeldaLio.Services.Encryption
       private static byte[] exportKeyCore(RSAParameters rsaKey, bool @private)
       {
          // Provider type 1 is PROV_RSA_FULL. The key container is placed in the machine key store
-         // rather than the user's store.
+         // rather than the user's store, with the store's default access rights.
          var cspPars = new CspParameters(1);
          cspPars.Flags = CspProviderFlags.UseMachineKeyStore;
-
-         // An access rule giving the Everyone group full control is set on the key container this
-         // provider uses.
-         var cryptoKeyRule = new CryptoKeyAccessRule(EveryoneSid, CryptoKeyRights.FullControl, AccessControlType.Allow);
-         cspPars.CryptoKeySecurity = new CryptoKeySecurity();
-         cspPars.CryptoKeySecurity.SetAccessRule(cryptoKeyRule);
 
          using (
             var localRsaProvider = new RSACryptoServiceProvider(cspPars))
@@ -277,10 +266,6 @@ namespace WeldaLio.Services.Encryption
 
          var cspPars = new CspParameters(1);
          cspPars.Flags = CspProviderFlags.UseMachineKeyStore;
-
-         var cryptoKeyRule = new CryptoKeyAccessRule(EveryoneSid, CryptoKeyRights.FullControl, AccessControlType.Allow);
-         cspPars.CryptoKeySecurity = new CryptoKeySecurity();
-         cspPars.CryptoKeySecurity.SetAccessRule(cryptoKeyRule);
 
          using (
             var localRsaProvider = new RSACryptoServiceProvider(cspPars))
