@@ -5,9 +5,13 @@ public class LocalizedForm : Form
 {
     private Label labelTitle = new Label { Name = "labelTitle", Text = "title" };
     private Button buttonGo = new Button { Name = "buttonGo", Text = "go" };
+    private MenuItem menuFile = new MenuItem("file");
+    private MenuItem menuOpen = new MenuItem("open");
 
     public LocalizedForm()
     {
+        menuFile.MenuItems.Add(menuOpen);
+        Menu = new MainMenu(new[] { menuFile });
         Controls.Add(labelTitle);
         Controls.Add(buttonGo);
     }

@@ -98,6 +98,8 @@ public class PartTests
         {
             FormLocalizer.ApplyFormResources(form, CultureInfo.InvariantCulture);
             Assert.Equal("Localized title", form.Title.Text);
+            Assert.Equal("Localized file", form.Menu.MenuItems[0].Text);
+            Assert.Equal("Localized open", form.Menu.MenuItems[0].MenuItems[0].Text);
             var toolTip = new ToolTip();
             FormLocalizer.ApplyToolTips(form, toolTip);
             Assert.Equal("Localized form", form.Text);

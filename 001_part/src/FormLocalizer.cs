@@ -48,11 +48,11 @@ internal sealed class FormLocalizer
                 if (resourceText != null)
                 {
                     object value = field.GetValue(form);
-                    // MenuItem derives from Menu, so menu item fields take this branch too. Their
-                    // sub-items get text from their own fields' keys, while the field's own text
-                    // is not set here.
+                    // MenuItem derives from Menu, so menu item fields take this branch too. The
+                    // item gets its own text, and its sub-items get text from their own fields' keys.
                     if (value is Menu)
                     {
+                        fieldText.SetValue(value, resourceText, null);
                         Menu menu = (Menu)field.GetValue(form);
                         foreach (MenuItem menuItem in menu.MenuItems)
                         {

@@ -81,11 +81,20 @@ internal sealed class ThreadRunner : IDisposable
 
     private void CleanFunc()
     {
-        // The cleaner ends once the list is empty; RetireCurrent starts a new one when the old one
-        // is no longer alive.
-        while (m_trash.Count > 0)
+        // The cleaner ends once the list is empty, clearing m_cleaner under the lock, so the next
+        // RetireCurrent starts a new one.
+        while (true)
         {
-            ThreadEntry record = m_trash[0];
+            ThreadEntry record;
+            lock (m_trash)
+            {
+                if (m_trash.Count == 0)
+                {
+                    m_cleaner = null;
+                    return;
+                }
+                record = m_trash[0];
+            }
             if (CleanThread(record))
             {
                 lock (m_trash)
@@ -150,7 +159,7 @@ internal sealed class ThreadRunner : IDisposable
 
         m_thread = new Thread(start);
         m_thread.CurrentCulture = Thread.CurrentThread.CurrentCulture;
-        m_thread.CurrentUICulture = Thread.CurrentThread.CurrentCulture;
+        m_thread.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
         // Background, so it never keeps the process alive on exit.
         m_thread.IsBackground = true;
 
