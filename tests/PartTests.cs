@@ -31,9 +31,9 @@ public class PartTests
         Assert.Equal(2880, TrialHelper.ScaleToMinutes(2, Dimension.Days));
         Assert.Equal(20160, TrialHelper.ScaleToMinutes(2, Dimension.Weeks));
         Assert.Equal(43800, TrialHelper.ScaleToMinutes(1, Dimension.Months));
-        Assert.Equal(1, TrialHelper.ConvertToMinutes(43800, Dimension.Months));
-        Assert.Equal(1, TrialHelper.ConvertToMinutes(90, Dimension.Hours));
-        Assert.Equal(0, TrialHelper.ConvertToMinutes(1439, Dimension.Days));
+        Assert.Equal(1, TrialHelper.ConvertFromMinutes(43800, Dimension.Months));
+        Assert.Equal(1, TrialHelper.ConvertFromMinutes(90, Dimension.Hours));
+        Assert.Equal(0, TrialHelper.ConvertFromMinutes(1439, Dimension.Days));
     }
 
     [Fact]
@@ -42,16 +42,16 @@ public class PartTests
         foreach (PopupType popup in Enum.GetValues(typeof(PopupType)))
         {
             if (popup != PopupType.All)
-                Assert.Equal(popup, PluginEnumMapper.ToConstantsPopupType(PluginEnumMapper.ToConstantsPopupType(popup)));
+                Assert.Equal(popup, PluginEnumMapper.ToConstantsPopupType(PluginEnumMapper.ToPluginPopupType(popup)));
         }
         foreach (ModuleType module in Enum.GetValues(typeof(ModuleType)))
-            Assert.Equal(module, PluginEnumMapper.ToConstantsModuleType(PluginEnumMapper.ToConstantsModuleType(module)));
+            Assert.Equal(module, PluginEnumMapper.ToConstantsModuleType(PluginEnumMapper.ToPluginModuleType(module)));
         Assert.Equal(PluginsXml.PlatformType.WindowsUser, PluginEnumMapper.ToPluginPlatformType(WeldaLio.Bo.PlatformType.WindowsUser));
         Assert.Equal(PluginsXml.PlatformType.WindowsU3, PluginEnumMapper.ToPluginPlatformType(WeldaLio.Bo.PlatformType.WindowsU3));
         Assert.Equal(PluginsXml.ProtectionScheme.Offline, PluginEnumMapper.ToPluginProtectionScheme(WeldaLio.Bo.ProtectionScheme.Offline));
         Assert.Equal(PluginsXml.ProtectionScheme.Online, PluginEnumMapper.ToPluginProtectionScheme(WeldaLio.Bo.ProtectionScheme.Online));
 
-        Assert.Equal(PluginsXml.PopupType.TrialActivationDirectly, PluginEnumMapper.ToConstantsPopupType(PopupType.All));
+        Assert.Equal(PluginsXml.PopupType.TrialActivationDirectly, PluginEnumMapper.ToPluginPopupType(PopupType.All));
         Assert.Equal(PluginsXml.PlatformType.WindowsDesktop, PluginEnumMapper.ToPluginPlatformType(WeldaLio.Bo.PlatformType.Android));
         Assert.Equal(PluginsXml.ProtectionScheme.SemiOnline, PluginEnumMapper.ToPluginProtectionScheme((WeldaLio.Bo.ProtectionScheme)9));
         Assert.Equal(ModuleType.Native, PluginEnumMapper.ToConstantsModuleType((PluginsXml.ModuleType)9));

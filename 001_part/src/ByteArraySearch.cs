@@ -3,11 +3,11 @@ using System.Windows.Forms;
 
 static class ByteArraySearch
 {
-    static bool Matches(byte[] array, byte[] compare, int padding)
+    static bool Matches(byte[] array, byte[] compare, int offset)
     {
         for (int check = 0; check < compare.Length; check++)
         {
-            if (array[check + padding] != compare[check])
+            if (array[check + offset] != compare[check])
                 return false;
         }
         return true;
@@ -58,9 +58,9 @@ static class ByteArraySearch
             if (endMatch > 0)
             {
                 int length = endMatch - newStart;
-                byte[] result_object = new byte[length];
-                System.Array.Copy(array, newStart, result_object, 0, length);
-                return result_object;
+                byte[] result = new byte[length];
+                Array.Copy(array, newStart, result, 0, length);
+                return result;
             }
 
             // No end marker close enough, so try the next start marker.

@@ -2,10 +2,10 @@ using System;
 
 public static class DateFormatter
 {
-    public static string FormatDate(DateTime x)
+    public static string FormatDate(DateTime date)
     {
         // The output also depends on the current thread's culture.
-        return x.ToString(FormatPattern());
+        return date.ToString(FormatPattern());
     }
 
     private static string FormatPattern()

@@ -142,8 +142,8 @@ internal sealed class FormLocalizer
     /// </summary>
     /// <param name="control">The control.</param>
     /// <param name="listView">The list view.</param>
-    /// <param name="sixteenColumnsResource">The sixteen columns resource.</param>
-    public static void ApplyColumnHeaderResources(Control control, ListView listView, Dictionary<ColumnHeader, string> sixteenColumnsResource)
+    /// <param name="columnResourceKeys">The resource key of each column.</param>
+    public static void ApplyColumnHeaderResources(Control control, ListView listView, Dictionary<ColumnHeader, string> columnResourceKeys)
     {
         #region Code
 
@@ -159,7 +159,7 @@ internal sealed class FormLocalizer
         {
             string resKey;
             // Columns missing from the map keep their current text.
-            if (sixteenColumnsResource.TryGetValue(column, out resKey))
+            if (columnResourceKeys.TryGetValue(column, out resKey))
             {
                 resources.ApplyResources(column, resKey);
             }
@@ -209,18 +209,17 @@ internal sealed class FormLocalizer
         string resourceKey = control.Name + ".ToolTip";
         // GetString without a culture uses the current UI culture. A missing or empty entry leaves
         // the existing tool tip in place.
-        string oldString = resources.GetString(resourceKey);
-        if (String.IsNullOrEmpty(oldString))
+        string resourceTip = resources.GetString(resourceKey);
+        if (String.IsNullOrEmpty(resourceTip))
         {
             return;
         }
 
-        string newString = toolTip.GetToolTip(control);
-        // oldString holds the resource text, and it is applied only when it differs from the
-        // current tip.
-        if (String.CompareOrdinal(newString, oldString) != 0)
+        string currentTip = toolTip.GetToolTip(control);
+        // The resource text is applied only when it differs from the current tip.
+        if (String.CompareOrdinal(currentTip, resourceTip) != 0)
         {
-            toolTip.SetToolTip(control, oldString);
+            toolTip.SetToolTip(control, resourceTip);
         }
 
         #endregion

@@ -44,10 +44,10 @@ public sealed class PluginEnumMapper
     }
 
     /// <summary>
-    /// Despite the name, this overload converts towards the plugin-file enum and the overload below
-    /// goes back. Both directions must list the same members so that a round trip keeps the value.
+    /// Converts towards the plugin-file enum, and ToConstantsPopupType goes back. Both directions
+    /// must list the same members so that a round trip keeps the value.
     /// </summary>
-    public static PluginsXml.PopupType ToConstantsPopupType(WeldaLio.Constants.PopupType popupType)
+    public static PluginsXml.PopupType ToPluginPopupType(WeldaLio.Constants.PopupType popupType)
     {
         switch (popupType)
         {
@@ -67,8 +67,8 @@ public sealed class PluginEnumMapper
                 return PluginsXml.PopupType.LicenseRenewalDirectly;
             case WeldaLio.Constants.PopupType.LicenseRenewalByEmail:
                 return PluginsXml.PopupType.LicenseRenewalByEmail;
-            // Unmapped popup types become TrialActivationDirectly, the same fallback as the
-            // reverse overload.
+            // Unmapped popup types become TrialActivationDirectly, the same fallback as
+            // ToConstantsPopupType.
             default:
                 return PluginsXml.PopupType.TrialActivationDirectly;
         }
@@ -99,10 +99,7 @@ public sealed class PluginEnumMapper
         }
     }
 
-    /// <summary>
-    /// Named like the popup pair: this overload produces the plugin-file module type.
-    /// </summary>
-    public static PluginsXml.ModuleType ToConstantsModuleType(WeldaLio.Constants.ModuleType moduleType)
+    public static PluginsXml.ModuleType ToPluginModuleType(WeldaLio.Constants.ModuleType moduleType)
     {
         switch (moduleType)
         {
@@ -114,7 +111,7 @@ public sealed class PluginEnumMapper
                 return PluginsXml.ModuleType.CppClr;
             case WeldaLio.Constants.ModuleType.CSharp:
                 return PluginsXml.ModuleType.CSharp;
-            // Unmapped module types become Native, and the reverse overload uses the same
+            // Unmapped module types become Native, and ToConstantsModuleType uses the same
             // fallback.
             default:
                 return PluginsXml.ModuleType.Native;

@@ -128,10 +128,10 @@ public sealed partial class SkinLanguageForm : Form
 		var current = (FolderSkinLanguage)_lvLanguages.SelectedItems[0].RowObject;
 		// The candidates are the specific cultures that have no folder yet, and one is picked at
 		// random.
-		var exceptA = _allLanguages.Except(_currentLanguages, FolderSkinLanguage.LanguageIsDefaultFolderComparer).ToArray();
-		var newDefaultUi = exceptA[_rnd.Next(0, exceptA.Length)];
+		var candidates = _allLanguages.Except(_currentLanguages, FolderSkinLanguage.LanguageIsDefaultFolderComparer).ToArray();
+		var newLanguage = candidates[_rnd.Next(0, candidates.Length)];
 
-		var ok = _folderSkinBll.ChangeCultureCloned(current.Folder, newDefaultUi.Folder);
+		var ok = _folderSkinBll.ChangeCultureCloned(current.Folder, newLanguage.Folder);
 		if (ok) AddData();
 	}
 
@@ -142,7 +142,7 @@ public sealed partial class SkinLanguageForm : Form
 
 	private void _btnEdit_Click(object sender, EventArgs e)
 	{
-		_lvLanguages.StartCellEdit((OLVListItem)_lvLanguages.SelectedItems[0], 0);
+		_lvLanguages.StartCellEdit((OLVListItem)_lvLanguages.SelectedItems[0], (int)ColumnIndex.Language);
 	}
 
 	private void _btnRemove_Click(object sender, EventArgs e)
@@ -184,9 +184,7 @@ public sealed partial class SkinLanguageForm : Form
 			cb.Font = ((ObjectListView)sender).Font;
 			cb.DropDownStyle = ComboBoxStyle.DropDownList;
 			cb.Items.AddRange(_allLanguages.Select(x => x.Folder).ToArray());
-			// Sub-item 2 is the Folder column, matching the column order Language, IsDefault,
-			// Folder.
-			cb.SelectedItem = e.ListViewItem.GetSubItem(2).Text;
+			cb.SelectedItem = e.ListViewItem.GetSubItem((int)ColumnIndex.Folder).Text;
 			cb.SelectedIndexChanged += cb_FolderSelectedIndexChanged;
 			cb.Tag = e.RowObject;
 			e.Control = cb;
@@ -210,12 +208,12 @@ public sealed partial class SkinLanguageForm : Form
 			return;
 
 		// The combo lists only entries from _allLanguages, so First always finds a match.
-		var newFolderName = _allLanguages.First(a => string.Compare(a.Language, newProposedLanguage, StringComparison.InvariantCulture) == 0);
-		var renamed = _folderSkinBll.RenameFolder(item.Folder, newFolderName.Folder);
+		var chosen = _allLanguages.First(a => string.Compare(a.Language, newProposedLanguage, StringComparison.InvariantCulture) == 0);
+		var renamed = _folderSkinBll.RenameFolder(item.Folder, chosen.Folder);
 		if (!renamed) return;
 
-		item.Language = newFolderName.Language;
-		item.Folder = newFolderName.Folder;
+		item.Language = chosen.Language;
+		item.Folder = chosen.Folder;
 		_lvLanguages.FinishCellEdit();
 	}
 
@@ -228,12 +226,12 @@ public sealed partial class SkinLanguageForm : Form
 		if (!FolderIsUnique(item.Folder, newProposedFolder))
 			return;
 
-		var newFolderName = _allLanguages.First(a => string.Compare(a.Folder, newProposedFolder, StringComparison.InvariantCulture) == 0);
-		var renamed = _folderSkinBll.RenameFolder(item.Folder, newFolderName.Folder);
+		var chosen = _allLanguages.First(a => string.Compare(a.Folder, newProposedFolder, StringComparison.InvariantCulture) == 0);
+		var renamed = _folderSkinBll.RenameFolder(item.Folder, chosen.Folder);
 		if (!renamed) return;
 
-		item.Language = newFolderName.Language;
-		item.Folder = newFolderName.Folder;
+		item.Language = chosen.Language;
+		item.Folder = chosen.Folder;
 		_lvLanguages.FinishCellEdit();
 	}
 
@@ -295,7 +293,7 @@ public sealed partial class SkinLanguageForm : Form
 		else if (e.Column == c_folder)
 		{
 			var newProposedFolder = (string)((ComboBox)e.Control).SelectedItem;
-			if (!FolderIsUnique(e.ListViewItem.GetSubItem(2).Text, newProposedFolder))
+			if (!FolderIsUnique(e.ListViewItem.GetSubItem((int)ColumnIndex.Folder).Text, newProposedFolder))
 				e.Cancel = true;
 		}
 	}

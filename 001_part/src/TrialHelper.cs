@@ -56,7 +56,7 @@ public sealed class TrialHelper
     /// </summary>
     /// <param name="value">The value in minutes.</param>
     /// <param name="dimension">The target dimension.</param>
-    public static int ConvertToMinutes(int value, TrialDimension dimension)
+    public static int ConvertFromMinutes(int value, TrialDimension dimension)
     {
         return Convert(value, TrialDimension.Minutes, dimension);
     }
