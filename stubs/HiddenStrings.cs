@@ -4,7 +4,7 @@
 /// <summary>Stand-in: returns the marker of a hidden string.</summary>
 public static class ResourceKeyDecoder
 {
-    public static string ny(int id)
+    public static string GetString(int id)
     {
         return "[" + id + "]";
     }
@@ -17,7 +17,7 @@ namespace WeldaLio.BusinessLogic.Implementation
     {
         public static string GetString(int id)
         {
-            return ResourceKeyDecoder.ny(id);
+            return ResourceKeyDecoder.GetString(id);
         }
     }
 }

@@ -10,6 +10,6 @@ public static class DateFormatter
 
     private static string FormatPattern()
     {
-        return ResourceKeyDecoder.ny(-1133751243);
+        return ResourceKeyDecoder.GetString(-1133751243);
     }
 }
