@@ -126,8 +126,6 @@ namespace WeldaLio.Services
             value = value.Substring(0, maxLen);
          }
 
-         // The ';' character is replaced, presumably because it separates fields in the body; the
-         // shown code does not confirm this.
          return value.Replace(';', ',');
       }
    }

@@ -35,8 +35,7 @@ namespace WeldaLio.Services.Encryption
          {
             byte[] hashBytes = md5Hash.ComputeHash(input);
             // MD5 yields 16 bytes, which Base64 turns into 24 characters ending in "==".
-            string hash = Convert.ToBase64String(hashBytes);
-            return hash;
+            return Convert.ToBase64String(hashBytes);
          }
       }
 

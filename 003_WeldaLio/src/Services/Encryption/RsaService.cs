@@ -124,8 +124,7 @@ namespace WeldaLio.Services.Encryption
             localRsaProvider.ImportParameters(rsaKey);
             // Passing false selects PKCS#1 v1.5 padding. With a 2048-bit key the input can be at
             // most 256 - 11 = 245 bytes, otherwise a CryptographicException is thrown.
-            byte[] encryptedData = localRsaProvider.Encrypt(dataToEncrypt, false);
-            return encryptedData;
+            return localRsaProvider.Encrypt(dataToEncrypt, false);
          }
       }
 
@@ -144,8 +143,7 @@ namespace WeldaLio.Services.Encryption
          {
             localRsaProvider.ImportParameters(rsaKey);
             // The padding flag must match the one used by Encrypt, or decryption throws.
-            byte[] encryptedData = localRsaProvider.Decrypt(dataEncrypted, false);
-            return encryptedData;
+            return localRsaProvider.Decrypt(dataEncrypted, false);
          }
       }
 
@@ -220,8 +218,7 @@ namespace WeldaLio.Services.Encryption
             localRsaProvider.ImportParameters(rsaKey);
             // The blob is the CryptoAPI key format. Passing true includes the private key, which
             // requires the imported parameters to hold the private fields.
-            byte[] exportedBlob = localRsaProvider.ExportCspBlob(@private);
-            return exportedBlob;
+            return localRsaProvider.ExportCspBlob(@private);
          }
       }
 
@@ -232,8 +229,7 @@ namespace WeldaLio.Services.Encryption
       /// <returns>Битовое представление ключа формата CAPI.</returns>
       public static byte[] ExportKey(RsaKey rsaPrivateKey)
       {
-         RSAParameters rsaKey1 = convertRsaKey(rsaPrivateKey);
-         return exportKeyCore(rsaKey1, true);
+         return exportKeyCore(convertRsaKey(rsaPrivateKey), true);
       }
 
       /// <summary>
@@ -243,8 +239,7 @@ namespace WeldaLio.Services.Encryption
       /// <returns>Битовое представление ключа формата CAPI.</returns>
       public static byte[] ExportKey(RsaPublicKey rsaPublicKey)
       {
-         RSAParameters rsaKey1 = convertRsaKey(rsaPublicKey);
-         return exportKeyCore(rsaKey1, false);
+         return exportKeyCore(convertRsaKey(rsaPublicKey), false);
       }
 
       /// <summary>
@@ -286,13 +281,13 @@ namespace WeldaLio.Services.Encryption
       public static bool ImportKey(byte[] bytesBlob, out RsaKey rsaPrivateKey)
       {
          rsaPrivateKey = null;
-         RSAParameters rsaKey1;
-         if (!importKeyCore(bytesBlob, true, out rsaKey1))
+         RSAParameters parameters;
+         if (!importKeyCore(bytesBlob, true, out parameters))
          {
             return false;
          }
 
-         rsaPrivateKey = convertRsaKey(rsaKey1);
+         rsaPrivateKey = convertRsaKey(parameters);
          return true;
       }
 
@@ -305,13 +300,13 @@ namespace WeldaLio.Services.Encryption
       public static bool ImportKey(byte[] bytesBlob, out RsaPublicKey rsaPublicKey)
       {
          rsaPublicKey = null;
-         RSAParameters rsaKey1;
-         if (!importKeyCore(bytesBlob, false, out rsaKey1))
+         RSAParameters parameters;
+         if (!importKeyCore(bytesBlob, false, out parameters))
          {
             return false;
          }
 
-         rsaPublicKey = convertRsaPublicKey(rsaKey1);
+         rsaPublicKey = convertRsaPublicKey(parameters);
          return true;
       }
 
